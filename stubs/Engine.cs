@@ -157,6 +157,7 @@ namespace UnityEngine
 		internal static void Frame(float dt)
 		{
 			frame++;
+			EngineHost.LastLabel = null;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
 
@@ -207,6 +208,10 @@ namespace UnityEngine
 		public static Action<string> IntentStarted = intent => { };
 		public static bool QuitRequested { get; internal set; }
 		public static string LastLabel { get; internal set; }
+
+		/// <summary>The scene's objects, for the host to show.</summary>
+		public static IEnumerable<GameObject> Objects => Engine.objects.ToArray();
+		public static IEnumerable<Component> ComponentsOf(GameObject go) => go.components.ToArray();
 
 		public static void RegisterScene(string name, Action build) { Engine.scenes[name] = build; }
 
