@@ -61,7 +61,7 @@ namespace EndlessRunner.Host
 					Button button = target?.GetComponent<Button>();
 					if (button == null || !button.enabled) output.WriteLine(word[1] + ": no button to click");
 					else button.onClick.Invoke();
-					Frames(1);
+					Frames(2);
 					break;
 				case "down":
 				case "up":
@@ -69,20 +69,22 @@ namespace EndlessRunner.Host
 						if (word[0] == "down") (c as IPointerDownHandler)?.OnPointerDown(new PointerEventData());
 						else (c as IPointerUpHandler)?.OnPointerUp(new PointerEventData());
 					if (target == null) output.WriteLine(word[1] + ": nothing to press");
-					Frames(1);
+					Frames(2);
 					break;
 				case "key":
 					EngineHost.Key((KeyCode)Enum.Parse(typeof(KeyCode), word[1]));
-					Frames(1);
+					Frames(2);
 					break;
 				case "touch":
 					Pointer(new Vector2(number[0], number[1]), TouchPhase.Began);
 					Pointer(new Vector2(number[0], number[1]), TouchPhase.Ended);
+					Frames(1);
 					break;
 				case "drag":
 					Pointer(new Vector2(number[0], number[1]), TouchPhase.Began);
 					Pointer(new Vector2(number[2], number[3]), TouchPhase.Moved);
 					Pointer(new Vector2(number[2], number[3]), TouchPhase.Ended);
+					Frames(1);
 					break;
 				case "tilt":
 					EngineHost.Tilt(number[0]);
@@ -100,7 +102,7 @@ namespace EndlessRunner.Host
 				case "background":
 				case "foreground":
 					EngineHost.Pause(word[0] == "background");
-					Frames(1);
+					Frames(2);
 					break;
 				case "net":
 					EngineHost.Network = word[1] == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;

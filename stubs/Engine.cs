@@ -62,6 +62,13 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
 		}
 
+		/// <summary>Runs a handler as the engine dispatches events: an exception is logged and play goes on.</summary>
+		internal static void Call(Action handler)
+		{
+			try { handler(); }
+			catch (Exception e) { Debug.LogError(e); }
+		}
+
 		static bool Live(Component c) => !c.destroyed && c.gameObject.activeInHierarchy && (!(c is Behaviour b) || b.enabled);
 
 		internal static void SendAll(string name, params object[] args)

@@ -26,7 +26,7 @@ namespace UnityEngine.UI
 		{
 			readonly List<Action<float>> calls = new List<Action<float>>();
 			public void AddListener(Action<float> call) { calls.Add(call); }
-			public void Invoke(float value) { foreach (Action<float> call in calls) call(value); }
+			public void Invoke(float value) { foreach (Action<float> call in calls) Engine.Call(() => call(value)); }
 		}
 	}
 
@@ -37,7 +37,7 @@ namespace UnityEngine.UI
 		{
 			readonly List<Action> calls = new List<Action>();
 			public void AddListener(Action call) { calls.Add(call); }
-			public void Invoke() { foreach (Action call in calls) call(); }
+			public void Invoke() { foreach (Action call in calls) Engine.Call(call); }
 		}
 	}
 }

@@ -66,7 +66,7 @@ public class iTween
 	static void Apply(Tween tween, float t)
 	{
 		float e = t >= 1f ? 1f : Ease(tween.ease, t);
-		Vector3 v = tween.from + (tween.to - tween.from) * e;
+		Vector3 v = t >= 1f ? tween.to : tween.from + (tween.to - tween.from) * e;
 		Transform tr = tween.target.transform;
 		switch (tween.kind)
 		{

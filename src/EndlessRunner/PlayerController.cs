@@ -70,6 +70,9 @@ namespace EndlessRunner
 			else
 			{
 				Constant.isGunOn = false;
+			}
+			if (!InGameUI.instance.GUN_PRESS)
+			{
 				gun = Mathf.Clamp(gun + Time.deltaTime / GUN_REFILL, 0f, 1f);
 			}
 			InGameUI.instance.GunMeterUI(gun);
