@@ -202,9 +202,9 @@ namespace EndlessRunner{
 
 		void Update(){
 
-			// Steering checks only the saved control mode, not MOBILE_FLAG, so mode 1 reads the
-			// accelerometer on every platform.
-			if (UserRecord.GetControl () == 1) {
+			// Steering follows Start's choice: the accelerometer only in control mode 1 on mobile,
+			// the arrow buttons everywhere else.
+			if ((UserRecord.GetControl () == 1) && Constant.MOBILE_FLAG) {
 				Constant.INPUT_STEER = Mathf.Clamp (Input.acceleration.x * Constant.TILT, -1f, 1f);
 			} else
 				Constant.INPUT_STEER = Mathf.Clamp (tapRight.input + -tapLeft.input, -1f, 1f);

@@ -18,7 +18,7 @@ namespace EndlessRunner
 
 		void Awake()
 		{
-			Constant.MOBILE_FLAG = true;
+			Constant.MOBILE_FLAG = Application.isMobilePlatform;
 
 			Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
