@@ -262,17 +262,47 @@ public class RaceTests : Play
 		Assert.False(Shown("PauseScreen"));
 	}
 
-	[Fact]
-	public void AnObstacleOneIsWorthTenWithItsOwnBanner()
+	static GameObject SendEnemy(string name)
 	{
-		Race();
-		GameObject enemy = UnityEngine.EngineHost.Objects.First(o => o.name == "Obstacle_1");
+		GameObject enemy = UnityEngine.EngineHost.Objects.First(o => o.name == name && !o.activeSelf);
 		enemy.SetActive(true);
 		enemy.GetComponent<ItemObstacle>().Reset();
-		enemy.GetComponent<Enemy>().DamagEnemy(100);
-		Assert.Equal("0010", Text("Score"));
-		Assert.True(Shown("KnockDownTen") && !Shown("KnockDownFive"));
-		Do("wait 3.1");
-		Assert.False(Shown("KnockDownTen"));
+		return enemy;
+	}
+
+	[Fact]
+	public void ASecondKnockDownKeepsItsBannerForThreeSecondsAndAnObstacleOneIsWorthTen()
+	{
+		Race();
+		CalmRoad();
+		foreach (string[] kind in new[] { new[] { "Obstacle_0", "KnockDownFive" }, new[] { "Obstacle_1", "KnockDownTen" } })
+		{
+			SendEnemy(kind[0]).GetComponent<Enemy>().DamagEnemy(100);
+			Do("wait 1");
+			SendEnemy(kind[0]).GetComponent<Enemy>().DamagEnemy(100);
+			Do("wait 2.5");
+			Assert.True(Shown(kind[1]));
+			Do("wait 0.6");
+			Assert.False(Shown(kind[1]));
+		}
+		Assert.Equal("0030", Text("Score"));
+		Assert.Equal("0004", Text("KnockDowns"));
+	}
+
+	[Fact]
+	public void HeldFireShootsOneBulletEveryQuarterSecondAndEachCanHit()
+	{
+		Race();
+		CalmRoad();
+		Enemy enemy = SendEnemy("Obstacle_0").GetComponent<Enemy>();
+		Do("down BtnFire", "wait 0.5", "up BtnFire");
+		Assert.Equal(3, Count("PLAYER_BULLET"));
+		// The released button's input takes a third of a second to fall: one more shot.
+		Do("wait 0.5");
+		Assert.Equal(4, Count("PLAYER_BULLET"));
+		Assert.All(UnityEngine.EngineHost.Objects.Where(o => o.name == "PLAYER_BULLET"), b => Assert.True(b.GetComponent<BoxCollider>().enabled));
+		Do("wait 2");
+		Assert.Equal(20f, enemy.GetHealth());
+		Assert.Equal(0, Count("PLAYER_BULLET"));
 	}
 }

@@ -477,9 +477,9 @@ namespace EndlessRunner{
 		public void ShowKnockDownFive(){
 
 			// Hiding first, together with the hide scheduled later, lets a repeat knockdown show
-			// the banner again. The earlier pending hide is not cancelled, though, so it may close
-			// the new banner early.
+			// the banner again; the earlier pending hide is cancelled so the new banner lasts 3 s.
 			HideKnockDownFive ();
+			CancelInvoke ("HideKnockDownFive");
 			tempKnockDownFive.gameObject.SetActive (true);
 			// COIN is the score shown in play, while COIN_COUNT is the value shown on the result
 			// screen; both get the same reward.
@@ -496,6 +496,7 @@ namespace EndlessRunner{
 		public void ShowKnockDownTen(){
 			
 			HideKnockDownTen ();
+			CancelInvoke ("HideKnockDownTen");
 			tempKnockDownTen.gameObject.SetActive (true);
 			Constant.COIN += 10;
 			Constant.COIN_COUNT += 10;

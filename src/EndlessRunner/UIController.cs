@@ -28,7 +28,8 @@ namespace EndlessRunner
 		// Update is called once per frame
 		void Update () 
 		{
-			if(Constant.isGunOn == true)
+			// Only the fire button's controller fires, so each volley is one bullet.
+			if(Constant.isGunOn == true && isShoot)
 			{
 				// Fires at most fireRate times per second: with 4, the countdown resets to 0.25
 				// seconds.
