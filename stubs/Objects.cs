@@ -20,7 +20,6 @@ namespace UnityEngine
 			return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) => !(a == b);
-		public static implicit operator bool(Object o) => o != null;
 
 		public static GameObject Instantiate(GameObject original) => Engine.Clone(original, null);
 		public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)

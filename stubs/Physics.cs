@@ -38,7 +38,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Transform transform { get; internal set; }
-		public float distance { get; internal set; }
 	}
 
 	public static class Physics
@@ -106,7 +105,7 @@ namespace UnityEngine
 				}
 				if (miss || near > best) continue;
 				best = near;
-				hit = new RaycastHit { transform = c.transform, distance = near };
+				hit = new RaycastHit { transform = c.transform };
 			}
 			return hit.transform != null;
 		}

@@ -52,8 +52,7 @@ namespace UnityEngine
 	{
 		public float volume = 1f;
 		public bool isPlaying { get; private set; }
-		public int plays { get; private set; }
-		public void Play() { isPlaying = true; plays++; }
+		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 	}
 

@@ -37,9 +37,9 @@ public class HomeTests : Play
 		Assert.Equal(0.6f, Get<AudioSource>("Music1").volume);
 		Assert.Equal(1, UserRecord.GetSound());
 		Assert.Equal("SoundOff", Get<Image>("BtnSound").sprite.name);
-		int taps = Get<AudioSource>("SfxBtnTap").plays;
+		Get<AudioSource>("SfxBtnTap").Stop();
 		Do("click BtnSound");
-		Assert.Equal(taps, Get<AudioSource>("SfxBtnTap").plays);
+		Assert.False(Get<AudioSource>("SfxBtnTap").isPlaying);
 		Assert.Equal("SoundOn", Get<Image>("BtnSound").sprite.name);
 		Do("click BtnSettingClose");
 		Assert.False(Shown("SettingPanel"));
