@@ -61,7 +61,7 @@ namespace EndlessRunner.Host
 					Button button = target?.GetComponent<Button>();
 					if (button == null || !button.enabled) output.WriteLine(word[1] + ": no button to click");
 					else button.onClick.Invoke();
-					Frames(2);
+					Frames(1);
 					break;
 				case "down":
 				case "up":
@@ -69,22 +69,20 @@ namespace EndlessRunner.Host
 						if (word[0] == "down") (c as IPointerDownHandler)?.OnPointerDown(new PointerEventData());
 						else (c as IPointerUpHandler)?.OnPointerUp(new PointerEventData());
 					if (target == null) output.WriteLine(word[1] + ": nothing to press");
-					Frames(2);
+					Frames(1);
 					break;
 				case "key":
 					EngineHost.Key((KeyCode)Enum.Parse(typeof(KeyCode), word[1]));
-					Frames(2);
+					Frames(1);
 					break;
 				case "touch":
 					Pointer(new Vector2(number[0], number[1]), TouchPhase.Began);
 					Pointer(new Vector2(number[0], number[1]), TouchPhase.Ended);
-					Frames(1);
 					break;
 				case "drag":
 					Pointer(new Vector2(number[0], number[1]), TouchPhase.Began);
 					Pointer(new Vector2(number[2], number[3]), TouchPhase.Moved);
 					Pointer(new Vector2(number[2], number[3]), TouchPhase.Ended);
-					Frames(1);
 					break;
 				case "tilt":
 					EngineHost.Tilt(number[0]);
@@ -102,7 +100,7 @@ namespace EndlessRunner.Host
 				case "background":
 				case "foreground":
 					EngineHost.Pause(word[0] == "background");
-					Frames(2);
+					Frames(1);
 					break;
 				case "net":
 					EngineHost.Network = word[1] == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
@@ -117,6 +115,8 @@ namespace EndlessRunner.Host
 					output.WriteLine("unknown command: " + word[0]);
 					break;
 			}
+			// An input gets one more frame, so that a scene it opens has started.
+			if (word[0] != "wait" && word[0] != "net" && word[0] != "show") Frames(1);
 			if (EngineHost.QuitRequested) output.WriteLine("the game quits");
 			return !EngineHost.QuitRequested;
 		}

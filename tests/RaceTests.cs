@@ -42,7 +42,7 @@ public class RaceTests : Play
 	{
 		Race();
 		Do("tilt 0.25", "wait 0.5");
-		Assert.Equal(2f, Car.position.x, 1);
+		Assert.InRange(Car.position.x, 2f, 2.2f);
 		Do("tilt 1", "wait 2");
 		Assert.Equal(4.5f, Car.position.x);
 		Do("tilt 0");
