@@ -35,7 +35,7 @@ public class PcTests : Play
 		Assert.Equal("Home_PC", Application.loadedLevelName);
 
 		Do("click BtnPlay");
-		for (int i = 0; i < 40 && !Constant.FLAG_DEATH; i++) Do("wait 0.5");
+		Crash();
 		Do("wait 1", "key R");
 		Assert.False(Constant.FLAG_DEATH);
 		Assert.Equal("MainGame", Application.loadedLevelName);

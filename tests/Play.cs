@@ -48,5 +48,11 @@ public abstract class Play : IDisposable
 		Do("tilt 0");
 	}
 
+	/// <summary>Drives on until the run has ended.</summary>
+	protected void Crash()
+	{
+		for (int i = 0; i < 40 && !EndlessRunner.Constant.FLAG_DEATH; i++) Do("wait 0.5");
+	}
+
 	public void Dispose() { File.Delete(prefs); }
 }

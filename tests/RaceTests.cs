@@ -7,7 +7,7 @@ using Xunit;
 public class RaceTests : Play
 {
 	static Enemy Health => Car.GetComponent<Enemy>();
-	static int Count(string name) => EndlessRunner.Host.Game.Find(name) == null ? 0 : UnityEngine.EngineHost.Objects.Count(o => o.name == name && o.activeInHierarchy);
+	static int Count(string name) => UnityEngine.EngineHost.Objects.Count(o => o.name == name && o.activeInHierarchy);
 	static GameObject Active(string prefix) => UnityEngine.EngineHost.Objects.FirstOrDefault(o => o.name.StartsWith(prefix) && o.activeInHierarchy);
 
 	void Race(int control = 1)
@@ -24,10 +24,6 @@ public class RaceTests : Play
 		PowerSpawner.instance.CancelInvoke();
 	}
 
-	void Crash()
-	{
-		for (int i = 0; i < 40 && !Constant.FLAG_DEATH; i++) Do("wait 0.5");
-	}
 
 	/// <summary>Brings a power-up now and drives into it.</summary>
 	void Collect(System.Action spawn, string item)
