@@ -3,17 +3,20 @@ using System.IO;
 using EndlessRunner.Host;
 using UnityEngine;
 using UnityEngine.UI;
+using Xunit;
 
 /// <summary>Launches the host on a fresh record file and plays typed commands, as a player does.</summary>
 public abstract class Play : IDisposable
 {
 	protected readonly StringWriter output = new StringWriter();
+	readonly StringWriter errors = new StringWriter();
 	readonly string prefs = Path.GetTempFileName();
 	protected Game game;
 
 	protected Play()
 	{
 		File.Delete(prefs);
+		Console.SetError(errors);
 		UnityEngine.Random.InitState(7);
 	}
 
@@ -54,5 +57,10 @@ public abstract class Play : IDisposable
 		for (int i = 0; i < 40 && !EndlessRunner.Constant.FLAG_DEATH; i++) Do("wait 0.5");
 	}
 
-	public void Dispose() { File.Delete(prefs); }
+	/// <summary>A script's exception is logged and play goes on, as in the engine; it still fails the test.</summary>
+	public void Dispose()
+	{
+		File.Delete(prefs);
+		Assert.Equal("", errors.ToString());
+	}
 }
