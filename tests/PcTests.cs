@@ -47,6 +47,18 @@ public class PcTests : Play
 	}
 
 	[Fact]
+	public void PAndRAreRaceKeysThatDoNothingAtHomeOrInTheShop()
+	{
+		Launch(pc: true);
+		Do("key P", "click BtnPlay", "key Escape", "click BtnNo", "key P", "click BtnShop", "click BtnRight", "wait 1");
+		Assert.Equal(0f, Obj("Car1").transform.position.x);
+		Do("click BtnBack", "click BtnPlay");
+		Crash();
+		Do("click BtnHome", "wait 1", "key R", "click BtnShop", "key R");
+		Assert.Equal("Shop", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void ArrowButtonsSteerInPcModeWithTheDefaultControl()
 	{
 		Launch(pc: true);

@@ -223,6 +223,19 @@ public class RaceTests : Play
 	}
 
 	[Fact]
+	public void ARunEndedWithNitroAndFireHeldStopsTheirSoundsAndReleasesTheButtons()
+	{
+		Race();
+		Do("down BtnNitro", "down BtnFire", "wait 0.5");
+		Health.DamagEnemy(100);
+		Assert.Equal("BtnReleased", Get<Image>("BtnNitro").sprite.name);
+		Assert.Equal("BtnReleased", Get<Image>("BtnFire").sprite.name);
+		Do("wait 2", "click BtnHome", "wait 1");
+		Assert.False(Get<AudioSource>("SfxNitro").isPlaying);
+		Assert.False(Get<AudioSource>("SfxBulletFire").isPlaying);
+	}
+
+	[Fact]
 	public void CoinsOfTheRunAreSavedOnceAndHomeLeavesTheResult()
 	{
 		Race();

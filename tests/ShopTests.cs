@@ -99,6 +99,22 @@ public class ShopTests : Play
 		Assert.Equal(Constant.carSpeed[1], Constant.ScrollSpeed);
 	}
 
+	[Fact]
+	public void SelectInTheShopOpenedFromAResultPutsPlayOnTheCentredCar()
+	{
+		Launch();
+		UserRecord.SetCarLock(1, 0);
+		UserRecord.SetSelectedCar(1);
+		UserRecord.SetCoin(300);
+		Do("click BtnPlay");
+		Crash();
+		Do("click BtnUnLockCar", "click BtnLeft", "wait 1", "click BtnLeft", "wait 1");
+		Do(TouchOn(Game("SelectBtn")));
+		Assert.Equal(0, UserRecord.GetSelectedCar());
+		Assert.Equal(0f, Game("PlayBtn").transform.position.x);
+		Assert.True(StarsOn(0));
+	}
+
 	// A press that slides off the button before it is released does nothing.
 	[Fact]
 	public void ReleasingAwayFromTheButtonCancelsIt()

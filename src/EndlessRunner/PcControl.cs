@@ -95,7 +95,7 @@ namespace EndlessRunner
 		{
 
 			//pause screen
-			if (Input.GetKeyDown (KeyCode.P) && !Constant.FLAG_DEATH)
+			if (Input.GetKeyDown (KeyCode.P) && Application.loadedLevelName.Equals ("MainGame") && !Constant.FLAG_DEATH)
 			{
 				if (!Constant.PAUSE_FLAG)
 				{
@@ -114,7 +114,7 @@ namespace EndlessRunner
 			}
 
 			//replay key
-			if (Input.GetKeyDown (KeyCode.R) && Constant.FLAG_DEATH && Constant.DELAY_KEY <= 0 && !Constant.EXIT_FLAG && !Constant.FLAG_RATE)
+			if (Input.GetKeyDown (KeyCode.R) && Application.loadedLevelName.Equals ("MainGame") && Constant.FLAG_DEATH && Constant.DELAY_KEY <= 0 && !Constant.EXIT_FLAG && !Constant.FLAG_RATE)
 			{
 				// R is shared with restart. FLAG_DEATH here and PAUSE_FLAG there decide which one
 				// fires.
@@ -123,7 +123,7 @@ namespace EndlessRunner
 			}
 
 			//restart
-			if (Input.GetKeyDown (KeyCode.R) && Constant.PAUSE_FLAG && Constant.DELAY_KEY <= 0 && !Constant.EXIT_FLAG)
+			if (Input.GetKeyDown (KeyCode.R) && Application.loadedLevelName.Equals ("MainGame") && Constant.PAUSE_FLAG && Constant.DELAY_KEY <= 0 && !Constant.EXIT_FLAG)
 			{
 				SoundManager.instance.PlaySfx (SoundManager.instance.audioBtnTap);
 				InGameUI.instance.BtnReStart ();

@@ -109,6 +109,11 @@ namespace EndlessRunner
 			Constant.FLAG_DEATH = true;
 			Constant.isNitroOn = false;
 			Constant.isGunOn = false;
+			InGameUI.instance.NITRO_KEY = InGameUI.instance.GUN_KEY = false;
+			InGameUI.instance.NitroBtnUI();
+			InGameUI.instance.ShootBtnUI();
+			SoundManager.instance.StopSfx(SoundManager.instance.audioNitro);
+			SoundManager.instance.StopSfx(SoundManager.instance.audioBulletFire);
 
 			UserRecord.SetDistance((int)Constant.DISTANCE);
 			UserRecord.SetCoin(UserRecord.GetCoin() + Constant.COIN_COUNT);

@@ -487,6 +487,7 @@ namespace EndlessRunner
 				// throws.
 				int key = int.Parse (tempCar.name.Substring (3));
 				UserRecord.SetSelectedCar (key);
+				Constant.FLAG_INGAME_SHOP = false;
 				InitCarData ();
 				SetCarStatus ();
 			}
