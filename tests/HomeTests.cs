@@ -8,15 +8,23 @@ public class HomeTests : Play
 	static bool Playing(string track) => Get<AudioSource>(track).isPlaying;
 
 	[Fact]
-	public void LogoAnimatesOnTheFirstVisitOnlyOneTrackKeepsPlayingAndSettingsLastBetweenRuns()
+	public void FirstLaunchWritesDefaultsRecordsLastBetweenRunsTheLogoAnimatesOnceAndOneTrackPlays()
 	{
 		Launch();
 		Assert.Equal(new[] { "LOGO_YES" }, Get<Animator>("Logo").triggers);
+		Assert.Equal(0, UserRecord.GetCarLock(0));
+		for (int i = 1; i < 9; i++) Assert.Equal(1, UserRecord.GetCarLock(i));
+		Assert.Equal(0.3f, UserRecord.GetMusic());
+		Assert.Equal(0, UserRecord.GetSound());
+		Assert.Equal(1, UserRecord.GetControl());
 		Do("wait 5");
 		Assert.True(Playing("Music0") ^ Playing("Music1"));
-		Do("click BtnSetting", "slide MusicSlider 0.8", "click BtnSettingClose");
+		Do("click BtnSetting", "slide MusicSlider 0.8", "click BtnSettingClose", "click BtnPlay");
+		Crash();
+		int best = (int)Constant.DISTANCE;
 
 		Launch();
+		Assert.Equal(best, UserRecord.GetDistance());
 		Assert.Equal(0.8f, Get<Slider>("MusicSlider").value);
 		Do("click BtnShop", "click BtnBack");
 		Assert.Equal(new[] { "LOGO_NO" }, Get<Animator>("Logo").triggers);

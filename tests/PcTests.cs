@@ -74,21 +74,19 @@ public class PcTests : Play
 	[Fact]
 	public void ShopTakesTheMouseAndFitsFourThreeAndFiveFourScreens()
 	{
-		Launch(true, 1024, 768);
-		UserRecord.SetCoin(Constant.carRate[1]);
-		Do("click BtnShop", "drag 900 300 500 300", "wait 1");
-		Assert.Equal(0f, Obj("Car1").transform.position.x);
-		Do(TouchOn(EndlessRunner.Host.Game.Find("BuyBtn")));
-		Assert.Equal(0, UserRecord.GetCarLock(1));
-
-		foreach (int[] screen in new[] { new[] { 1024, 768 }, new[] { 1280, 1024 }, new[] { 1280, 720 } })
+		foreach (int[] screen in new[] { new[] { 1280, 1024 }, new[] { 1280, 720 }, new[] { 1024, 768 } })
 		{
 			Launch(true, screen[0], screen[1]);
+			UserRecord.SetCoin(Constant.carRate[1]);
 			Do("click BtnShop");
 			bool fitted = screen[1] != 720;
 			Assert.Equal(fitted ? 6f : 5f, Get<Camera>("ShopCamera").orthographicSize);
 			Assert.Equal(fitted ? 1.2f : 1f, Obj("Background").transform.localScale.x);
 			Assert.Equal(fitted ? 4.05f : 3.05f, Obj("Light").transform.position.y);
 		}
+		Do("drag 900 300 500 300", "wait 1");
+		Assert.Equal(0f, Obj("Car1").transform.position.x);
+		Do(TouchOn(EndlessRunner.Host.Game.Find("BuyBtn")));
+		Assert.Equal(0, UserRecord.GetCarLock(1));
 	}
 }

@@ -5,6 +5,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+// The engine's state is static, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>Launches the host on a fresh record file and plays typed commands, as a player does.</summary>
 public abstract class Play : IDisposable
 {

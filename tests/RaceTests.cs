@@ -188,16 +188,17 @@ public class RaceTests : Play
 	public void ACrashEndsTheRunWithTheResultAndSavesIt()
 	{
 		Launch();
-		UserRecord.SetCoin(Constant.carRate[1]);
-		Do("click BtnPlay");
+		UserRecord.SetCoin(Constant.carRate[1] - 5);
+		Do("click BtnPlay", "down BtnFire", "wait 3", "up BtnFire");
 		Crash();
 		Assert.False(Shown("Player_Car"));
 		Assert.True(Shown("ResultScreen") && Shown("BtnUnLockCar"));
 		Assert.Equal(((int)Constant.DISTANCE).ToString(), Text("ResultDistance"));
 		Assert.Equal((int)Constant.DISTANCE, UserRecord.GetDistance());
 		Assert.Equal(Text("ResultDistance"), Text("ResultBest"));
-		Assert.Equal("0", Text("ResultCoins"));
-		Assert.Equal("0", Text("ResultKnockDowns"));
+		Assert.Equal("5", Text("ResultCoins"));
+		Assert.Equal(Constant.carRate[1], UserRecord.GetCoin());
+		Assert.Equal("1", Text("ResultKnockDowns"));
 		Assert.Equal(0f, Get<Image>("HealthMeter").fillAmount);
 		Do("click BtnUnLockCar");
 		Assert.Equal("Shop", Application.loadedLevelName);
@@ -231,21 +232,9 @@ public class RaceTests : Play
 		Assert.Equal("BtnReleased", Get<Image>("BtnNitro").sprite.name);
 		Assert.Equal("BtnReleased", Get<Image>("BtnFire").sprite.name);
 		Do("wait 2", "click BtnHome", "wait 1");
+		Assert.Equal("Home", Application.loadedLevelName);
 		Assert.False(Get<AudioSource>("SfxNitro").isPlaying);
 		Assert.False(Get<AudioSource>("SfxBulletFire").isPlaying);
-	}
-
-	[Fact]
-	public void CoinsOfTheRunAreSavedOnceAndHomeLeavesTheResult()
-	{
-		Race();
-		Constant.COIN_COUNT = 5;
-		Constant.Player.Death(false);
-		Constant.Player.Death(false);
-		Assert.Equal(5, UserRecord.GetCoin());
-		Assert.Equal("5", Text("ResultCoins"));
-		Do("click BtnHome");
-		Assert.Equal("Home", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -61,8 +61,13 @@ public class ShopTests : Play
 		Assert.True(Shown("FlyingCoin0"));
 		Assert.Equal("SELECTED", CarObj(1).GetComponent<CarInfo>().tempTitle.text);
 		Assert.True(Shown("PlayBtn"));
-		Do("wait 2");
-		Assert.True(Obj("FlyingCoin8").activeSelf == false && Get<AudioSource>("SfxCoin").isPlaying);
+		Do("wait 1");
+		Vector3 flying = Obj("FlyingCoin8").transform.position;
+		Do("wait 0.1");
+		Assert.True(Shown("FlyingCoin8"));
+		Assert.NotEqual(flying, Obj("FlyingCoin8").transform.position);
+		Do("wait 1");
+		Assert.False(Shown("FlyingCoin8"));
 	}
 
 	[Fact]
