@@ -52,15 +52,6 @@ namespace EndlessRunner
 				Constant.isNitroOn = false;
 			}
 			InGameUI.instance.NitroMeterUI(nitro);
-			if (InGameUI.instance.NITRO_KEY != Constant.isNitroOn)
-			{
-				InGameUI.instance.NITRO_KEY = Constant.isNitroOn;
-				InGameUI.instance.NitroBtnUI();
-				if (!Constant.isNitroOn)
-				{
-					SoundManager.instance.StopSfx(SoundManager.instance.audioNitro);
-				}
-			}
 
 			if (InGameUI.instance.GUN_PRESS && gun > 0f)
 			{
@@ -76,6 +67,27 @@ namespace EndlessRunner
 				gun = Mathf.Clamp(gun + Time.deltaTime / GUN_REFILL, 0f, 1f);
 			}
 			InGameUI.instance.GunMeterUI(gun);
+			SyncButtons();
+
+			Constant.DISTANCE += (Constant.isNitroOn ? Constant.ScrollNitroSpeed : Constant.ScrollSpeed) * Time.deltaTime;
+			InGameUI.instance.SetDistance();
+		}
+
+		/// <summary>
+		/// Shows the nitro and fire buttons as isNitroOn and isGunOn stand, and stops the sound of
+		/// one that went off.
+		/// </summary>
+		private void SyncButtons()
+		{
+			if (InGameUI.instance.NITRO_KEY != Constant.isNitroOn)
+			{
+				InGameUI.instance.NITRO_KEY = Constant.isNitroOn;
+				InGameUI.instance.NitroBtnUI();
+				if (!Constant.isNitroOn)
+				{
+					SoundManager.instance.StopSfx(SoundManager.instance.audioNitro);
+				}
+			}
 			if (InGameUI.instance.GUN_KEY != Constant.isGunOn)
 			{
 				InGameUI.instance.GUN_KEY = Constant.isGunOn;
@@ -85,9 +97,6 @@ namespace EndlessRunner
 					SoundManager.instance.StopSfx(SoundManager.instance.audioBulletFire);
 				}
 			}
-
-			Constant.DISTANCE += (Constant.isNitroOn ? Constant.ScrollNitroSpeed : Constant.ScrollSpeed) * Time.deltaTime;
-			InGameUI.instance.SetDistance();
 		}
 
 		public void AddNitro()
@@ -109,11 +118,7 @@ namespace EndlessRunner
 			Constant.FLAG_DEATH = true;
 			Constant.isNitroOn = false;
 			Constant.isGunOn = false;
-			InGameUI.instance.NITRO_KEY = InGameUI.instance.GUN_KEY = false;
-			InGameUI.instance.NitroBtnUI();
-			InGameUI.instance.ShootBtnUI();
-			SoundManager.instance.StopSfx(SoundManager.instance.audioNitro);
-			SoundManager.instance.StopSfx(SoundManager.instance.audioBulletFire);
+			SyncButtons();
 
 			UserRecord.SetDistance((int)Constant.DISTANCE);
 			UserRecord.SetCoin(UserRecord.GetCoin() + Constant.COIN_COUNT);
