@@ -45,11 +45,11 @@ public class PlaneLogic : MonoBehaviour
 			if (isDirectionLR)
 			{
 				// At 15 units per second for 15 seconds, a run covers about 225 units.
-				this.transform.Translate (this.transform.right * Speed * Time.smoothDeltaTime);
+				this.transform.Translate (Vector3.right * Speed * Time.smoothDeltaTime);
 			}
 			else
 			{
-				this.transform.Translate (-this.transform.right * Speed * Time.smoothDeltaTime);
+				this.transform.Translate (-Vector3.right * Speed * Time.smoothDeltaTime);
 			}
 		}
 	}

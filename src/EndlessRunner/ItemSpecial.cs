@@ -51,9 +51,8 @@ namespace EndlessRunner{
 			}
 			else if (collision.transform.name.StartsWith ("Player_Car")) {
 
-				// Health is the only pickup that does not check isPlayer; any object whose name
-				// starts with "Player_Car" can trigger it.
-				if (transform.name.StartsWith ("Item_Health")) {
+				// Like the other pickups, health is taken only by the car whose Enemy is the player.
+				if ((transform.name.StartsWith ("Item_Health")) && (collision.transform.GetComponent<Enemy> ().isPlayer)) {
 					SoundManager.instance.PlaySfx (SoundManager.instance.audioPower);
 					InGameUI.instance.AddHealth ();
 					// The pickup is deactivated at once so it cannot fire twice, and destroyed

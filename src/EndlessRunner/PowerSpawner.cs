@@ -49,7 +49,7 @@ namespace EndlessRunner{
 		}
 		
 		public void Stop(){
-			CancelInvoke ("Spawn");
+			CancelInvoke ();
 		}
 		
 		public void InitHealth(){
