@@ -39,10 +39,13 @@ public abstract class Play : IDisposable
 	protected static string Text(string name) => Get<Text>(name).text;
 	protected static Transform Car => Obj("Player_Car").transform;
 
-	/// <summary>A tap on an object's place on the screen, as `show` tells it.</summary>
+	/// <summary>An object's place on the screen, as `show` tells it.</summary>
+	protected static Vector2 OnScreen(GameObject go) => RectTransformUtility.WorldToScreenPoint(Camera.main, go.transform.position);
+
+	/// <summary>A tap on an object's place on the screen.</summary>
 	protected static string TouchOn(GameObject go)
 	{
-		Vector2 p = RectTransformUtility.WorldToScreenPoint(Camera.main, go.transform.position);
+		Vector2 p = OnScreen(go);
 		return FormattableString.Invariant($"touch {p.x} {p.y}");
 	}
 

@@ -127,12 +127,11 @@ public class ShopTests : Play
 		Launch();
 		UserRecord.SetCarLock(1, 0);
 		Do("click BtnShop", "click BtnRight", "wait 1");
-		Vector2 p = RectTransformUtility.WorldToScreenPoint(Camera.main, Game("SelectBtn").transform.position);
-		Do(FormattableString($"drag {p.x} {p.y} {p.x} {p.y + 300}"));
+		Vector2 p = OnScreen(Game("SelectBtn"));
+		Do(System.FormattableString.Invariant($"drag {p.x} {p.y} {p.x} {p.y + 300}"));
 		Assert.Equal(0, UserRecord.GetSelectedCar());
 		Assert.Equal("BtnSelect", Game("SelectBtn").GetComponent<SpriteRenderer>().sprite.name);
 	}
 
 	static GameObject Game(string name) => EndlessRunner.Host.Game.Find(name);
-	static string FormattableString(System.FormattableString s) => System.FormattableString.Invariant(s);
 }
