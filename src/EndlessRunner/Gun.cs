@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 namespace EndlessRunner
 {
@@ -100,19 +101,19 @@ namespace EndlessRunner
                 bulletGO.name = "AI_BULLET";
             }
 
-            // The BoxCollider is enabled 0.1 s later on whatever bulletGO refers to at that
-            // moment.
-            Invoke("ActiveBullet", 0.1f);
+            // The BoxCollider of this shot's bullet is enabled 0.1 s later.
+            StartCoroutine(ActiveBullet(bulletGO));
 
             // Every bullet is destroyed after 5 s, whether or not it hits anything.
             Destroy(bulletGO, 5f);
 
         }
 
-        void ActiveBullet()
+        IEnumerator ActiveBullet(GameObject bullet)
         {
-            if (bulletGO != null)
-                bulletGO.GetComponent<BoxCollider>().enabled = true;
+            yield return new WaitForSeconds(0.1f);
+            if (bullet != null)
+                bullet.GetComponent<BoxCollider>().enabled = true;
         }
     }
 }
