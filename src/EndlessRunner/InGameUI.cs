@@ -515,7 +515,7 @@ namespace EndlessRunner{
 		
 			// The pickup effect is spawned 0.75 units above the car and parented to it so it moves
 			// with the car, then destroyed after 5 seconds.
-			GameObject tempInstant = (GameObject) Instantiate(preFab[0],new Vector3(Constant.tempPlayer.transform.position.x,Constant.tempPlayer.transform.position.y +0.75f,Constant.tempPlayer.transform.position.z), Quaternion.identity);
+			GameObject tempInstant = Instantiate(preFab[0],new Vector3(Constant.tempPlayer.transform.position.x,Constant.tempPlayer.transform.position.y +0.75f,Constant.tempPlayer.transform.position.z), Quaternion.identity);
 			tempInstant.transform.parent = Constant.tempPlayer.transform;
 
 			// A pickup adds 10 health, capped at the starting health. Blinking stops once the new

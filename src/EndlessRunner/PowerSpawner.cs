@@ -56,7 +56,7 @@ namespace EndlessRunner{
 					int lRandom = Random.Range(0,2);
 					// prefabPower slots are 0 health, 1 shield, 2 nitro and 3 invisible, so the
 					// array needs four entries.
-					GameObject lPower = (GameObject)Instantiate(prefabPower[0],transform.position,prefabPower[0].transform.rotation);
+					GameObject lPower = Instantiate(prefabPower[0],transform.position,prefabPower[0].transform.rotation);
 					// Range(0,2) yields 0 or 1, so the pickup goes to lane x = 2 or x = -2 with
 					// equal odds, keeping the spawner's y and z.
 					if(lRandom%2==0){
@@ -79,7 +79,7 @@ namespace EndlessRunner{
 		
 		public void InitShield(){
 					int lRandom = Random.Range(0,2);
-					GameObject lPower = (GameObject)Instantiate(prefabPower[1],transform.position,prefabPower[1].transform.rotation);
+					GameObject lPower = Instantiate(prefabPower[1],transform.position,prefabPower[1].transform.rotation);
 					if(lRandom%2==0){
 						lPower.transform.position = new Vector3(2,transform.position.y,transform.position.z);
 					}else{
@@ -96,7 +96,7 @@ namespace EndlessRunner{
 		
 		public void InitInvisible(){
 					int lRandom = Random.Range(0,2);
-					GameObject lPower = (GameObject)Instantiate(prefabPower[3],transform.position,prefabPower[3].transform.rotation);
+					GameObject lPower = Instantiate(prefabPower[3],transform.position,prefabPower[3].transform.rotation);
 					if(lRandom%2==0){
 						lPower.transform.position = new Vector3(2,transform.position.y,transform.position.z);
 					}else{
@@ -113,7 +113,7 @@ namespace EndlessRunner{
 		
 		public void InitNitro(){
 					int lRandom = Random.Range(0,2);
-					GameObject lPower = (GameObject)Instantiate(prefabPower[2],transform.position,prefabPower[2].transform.rotation);
+					GameObject lPower = Instantiate(prefabPower[2],transform.position,prefabPower[2].transform.rotation);
 					if(lRandom%2==0){
 						lPower.transform.position = new Vector3(2,transform.position.y,transform.position.z);
 					}else{

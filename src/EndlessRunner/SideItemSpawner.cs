@@ -43,8 +43,8 @@ namespace EndlessRunner
 				DELAY = Constant.SIDE_DELAY;
 			}
 
-			int randVal = (int)Random.Range (0, tempBlock.Length);
-			GameObject enemy = GameObject.Instantiate (tempBlock [randVal], transform.position, tempBlock [randVal].transform.rotation) as GameObject;
+			int randVal = Random.Range (0, tempBlock.Length);
+			GameObject enemy = GameObject.Instantiate (tempBlock [randVal], transform.position, tempBlock [randVal].transform.rotation);
 			
 			enemy.transform.parent = transform;
 			Invoke ("InvokeSpawn", DELAY);
