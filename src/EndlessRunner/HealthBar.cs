@@ -35,13 +35,13 @@ namespace EndlessRunner
 
             value = _value;
 
-            if (value < 0f)
+            if (value < minValue)
             {
-                value = 0f;
+                value = minValue;
             }
-            else if (value > 1f)
+            else if (value > maxValue)
             {
-                value = 1f;
+                value = maxValue;
             }
 
             this.transform.GetChild(1).localScale = new Vector3(value, 1f, 1f);

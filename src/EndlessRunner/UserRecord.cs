@@ -45,7 +45,7 @@ namespace EndlessRunner
 					PlayerPrefs.SetInt(tempKey, 1);
 				}
 
-				tempKey = "CARS0";
+				tempKey = CAR_LOCK + 0;
 				PlayerPrefs.SetInt(tempKey, 0);
 			}
 		}
