@@ -37,13 +37,13 @@ namespace EndlessRunner
             GameObject target = GameObject.Find("Player_Car");
             if (target != null)
             {
-                float distToEnemy = 1f;
-                float distanceToc = Vector3.Distance(car.position, target.transform.position);
-                if (distanceToc < distToEnemy)
+                float shortestDistance = 1f;
+                float distanceToTarget = Vector3.Distance(car.position, target.transform.position);
+                if (distanceToTarget < shortestDistance)
                 {
-                    distToEnemy = distanceToc;
+                    shortestDistance = distanceToTarget;
                 }
-                if (target != null && distToEnemy <= 1f)
+                if (target != null && shortestDistance <= 1f)
                 {
                     readyToShoot = true;
                     particle.SetActive(true);
