@@ -10,7 +10,7 @@ public class PlaneManager : MonoBehaviour {
 	}
 
 	void ShowPlane(){
-		int lIndex = Random.Range(0, tempPlane.Length);;
+		int lIndex = Random.Range(0, tempPlane.Length);
 		tempPlane[lIndex].SetActive(true);
 		tempPlane[lIndex].GetComponent<PlaneLogic>().RunPlane();
 	}
